@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class SoundManager : MonoBehaviour
+{
+    public static SoundManager Instance;
+    public AudioSource MainMenuSound;
+
+    void Awake()
+    {
+        Instance = this;
+    }
+
+    public void StopMainMenuSound()
+    {
+        MainMenuSound.Stop();
+    }
+}
