@@ -95,8 +95,8 @@ public class SwitchCharacter : MonoBehaviour
             FlyingCharacter.SetActive(true);
             FlyingCamera.SetActive(true);
 
-            FlyingCamera.transform.position = TpsCamera.transform.localPosition;
-            FlyingCamera.transform.rotation = TpsCamera.transform.localRotation;
+            FlyingCamera.transform.position = TpsCamera.transform.position;
+            FlyingCamera.transform.rotation = TpsCamera.transform.rotation;
 
             FlyingCharacter.transform.position = TPSCharacter.transform.position;
             FlyingCharacter.transform.rotation = TPSCharacter.transform.rotation;

@@ -94,8 +94,6 @@ public class Transform : Component
     public Transform parent;
     public Vector3 position;
     public Quaternion rotation = Quaternion.Identity;
-    public Vector3 localPosition => parent == null ? position : Vector3.Transform(position - parent.position, Quaternion.Inverse(parent.rotation));
-    public Quaternion localRotation => parent == null ? rotation : Quaternion.Inverse(parent.rotation) * rotation;
 
     public Transform GetChild(int index) => Engine.Live<Transform>(false).Where(t => t.parent == this).ElementAt(index);
 

@@ -39,6 +39,7 @@ public class JobTests
     {
         GameObject[] walking = { characters.TPSCharacter, characters.TpsCamera, characters.TPSControls };
         GameObject[] flying = { characters.FlyingCharacter, characters.FlyingCamera, characters.FlyingControls };
+        characters.TpsCamera.transform.parent = characters.TPSCharacter.transform;
         foreach ((string button, GameObject[] on, GameObject[] off) in new[] { ("Jump", walking, flying), ("Fly", flying, walking), ("Fly", walking, flying) })
         {
             (on[0].transform.position, off[0].transform.position) = (Vector3.Zero, Vector3.One);
@@ -46,6 +47,7 @@ public class JobTests
             Frames(1);
             Assert.True(on.All(o => o.activeSelf) && !off.Any(o => o.activeSelf));
             Assert.Equal(button == "Fly", on[0].transform.position == Vector3.One);
+            Assert.Equal(characters.TpsCamera.transform.position, characters.FlyingCamera.transform.position);
             Assert.Same(on[0].transform, Object.FindObjectOfType<MapCanvasController>().playerTransform);
         }
     }
