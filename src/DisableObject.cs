@@ -4,7 +4,6 @@ using UnityEngine;
 
 public class DisableObject : MonoBehaviour
 {
-    Invector.v_AIController _v_AIController;
     void Start()
     {
         StartCoroutine(Wait());
