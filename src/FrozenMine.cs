@@ -3,7 +3,7 @@ using Invector;
 public class FrozenMine : MonoBehaviour
 {
 
-    GameObject go;
+    GameObject FrozenEffect;
     public GameObject FrozenButton;
     v_AIController _v_AIController;
     MyLevelController _MyLevelController;
@@ -24,7 +24,7 @@ public class FrozenMine : MonoBehaviour
         {
             // Only the enemy that entered most recently is kept as the target.
             _v_AIController = col.GetComponent<v_AIController>();
-            go = col.gameObject.transform.GetChild(0).gameObject;
+            FrozenEffect = col.gameObject.transform.GetChild(0).gameObject;
             FrozenButton.SetActive(true);
         }
     }
@@ -40,9 +40,9 @@ public class FrozenMine : MonoBehaviour
     public void EnableFrozenEffect()
     {
        
-        go.SetActive(true);
+        FrozenEffect.SetActive(true);
         // Detached so this child no longer follows the enemy or gets destroyed with it.
-        go.transform.parent = null;
+        FrozenEffect.transform.parent = null;
 
 
         _v_AIController.currentHealth = 0;
