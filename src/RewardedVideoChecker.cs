@@ -38,7 +38,7 @@ public class RewardedVideoChecker : MonoBehaviour {
 
     public void GiveReward()
     {
-        onRewardedVideoFinishedActinons();
+        onRewardedVideoFinishedActions();
         // Clearing this flag stops Update from granting the reward again next frame.
         PlayerPrefs.SetString("RewardedVideoFinished", "no");
         PlayerPrefs.SetString("RewardedShown", "no");
@@ -50,10 +50,10 @@ public class RewardedVideoChecker : MonoBehaviour {
         rewardedNotAvailableDlg.SetActive(true);
         // Reset so the dialog opens only once per failed attempt.
         PlayerPrefs.SetString("RewardedNotShown", "no");
-        onRewardedVideoFinishedActinons();
+        onRewardedVideoFinishedActions();
     }
 
-    private void onRewardedVideoFinishedActinons()
+    private void onRewardedVideoFinishedActions()
     {
         // here you should configure the code you require to execute on Rewarded video finished or skipped ..
         // the bellow example will just do the following on either Rewarded video finished or skipped :
